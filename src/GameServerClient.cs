@@ -3,7 +3,6 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Collections;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class GameServerClient : MonoBehaviour
