@@ -28,12 +28,13 @@ public static class Sandbox
 		Engine.Frames(1);
 	}
 
-	static GameObject Make(string name, Vector3 position, float scale, params Type[] components)
+	static GameObject Make(string name, Vector3 position, float scale, params Type[] components) => Make(new GameObject(name), position, scale, components);
+
+	static GameObject Make(GameObject go, Vector3 position, float scale, params Type[] components)
 	{
-		var go = new GameObject(name, components.Length > 0 && components[0] == null);
 		go.transform.position = position;
 		go.transform.localScale = Vector3.one * scale;
-		foreach (var type in components.Where(t => t != null))
+		foreach (var type in components)
 			go.AddComponent(type);
 		return go;
 	}
@@ -43,19 +44,29 @@ public static class Sandbox
 	{
 		RenderSettings.skybox = new Material { name = "Skybox" };
 		RenderSettings.haloStrength = 0.5f;
-		var sun = Make("Sun", Vector3.zero, 20, typeof(Rigidbody), typeof(Collider), typeof(Magnetic), typeof(Collider), typeof(CometDestroyerExceptPlane));
+		var sun = Make("Sun", Vector3.zero, 20, typeof(Rigidbody), typeof(Collider), typeof(Magnetic), typeof(CometDestroyerExceptPlane));
 		sun.rigidbody.mass = 100000000;
 		sun.rigidbody.isKinematic = true;
-		sun.GetComponent<CometDestroyerExceptPlane>().gameObject.AddComponent<Collider>().isTrigger = true;
+		sun.AddComponent<Collider>().isTrigger = true;
 		Make("Plane", Vector3.zero, 1, typeof(Collider)).transform.localScale = new Vector3(2000, 0.1f, 2000);
 		var root = new GameObject("Root");
-		var dust = Make("Dust", Vector3.zero, 1, null, typeof(Rigidbody), typeof(Collider), typeof(Magnetic));
-		var commet = Make("Commet", Vector3.zero, 2, null, typeof(Rigidbody), typeof(Collider), typeof(Magnetic));
+		var dust = Make(new GameObject("Dust", true), Vector3.zero, 1, typeof(Rigidbody), typeof(Collider), typeof(Magnetic));
+		var commet = Make(new GameObject("Commet", true), Vector3.zero, 2, typeof(Rigidbody), typeof(Collider), typeof(Magnetic));
 		foreach (var (name, z) in new[] { ("Creator Far", -300), ("Creator Medium", -200), ("Creator Near", -100) })
 		{
 			var emiter = Make(name, new Vector3(0, 0, z), 1, typeof(Emiter)).GetComponent<Emiter>();
 			(emiter.projectile, emiter.minForce, emiter.maxForce, emiter.minMass, emiter.maxMass) = (dust.rigidbody, 2, 4, 1, 3);
 		}
+		var server = Make("MyUnityObject", Vector3.zero, 1, typeof(GUIText), typeof(GameServerClient)).GetComponent<GameServerClient>();
+		var url = (Environment.GetEnvironmentVariable("GAMESERVER_URL") ?? "http://127.0.0.1:5080/").TrimEnd('/') + "/";
+		server.CheckCredentials_url = url + "CheckCredentials";
+		server.Regestration_url = url + "Register";
+		server.UpdateCred_url = url + "UpdateCredentials";
+		server.ForgotPassword_url = url + "ForgotPassword";
+		server.PostPlayed_url = url + "PostPlayed";
+		server.gLeaderBoard_url = url + "GetLeaderBoard";
+		server.pLeaderBoard_url = url + "PostLeaderBoard";
+		server.Query_url = url + "Query";
 		foreach (var name in new[] { "Main Camera Left", "Main Camera Right" })
 		{
 			var camera = Make(name, Vector3.zero, 1, typeof(Camera), typeof(AudioSource));
@@ -67,16 +78,6 @@ public static class Sandbox
 		}
 		GameObject.Find("Main Camera Left").tag = "MainCamera";
 		Make("Spot Light", new Vector3(0, 100, 0), 1, typeof(Light), typeof(TorchToggle));
-		var server = Make("MyUnityObject", Vector3.zero, 1, typeof(GUIText), typeof(GameServerClient)).GetComponent<GameServerClient>();
-		var url = (Environment.GetEnvironmentVariable("GAMESERVER_URL") ?? "http://127.0.0.1:5080/").TrimEnd('/') + "/";
-		server.CheckCredentials_url = url + "CheckCredentials";
-		server.Regestration_url = url + "Register";
-		server.UpdateCred_url = url + "UpdateCredentials";
-		server.ForgotPassword_url = url + "ForgotPassword";
-		server.PostPlayed_url = url + "PostPlayed";
-		server.gLeaderBoard_url = url + "GetLeaderBoard";
-		server.pLeaderBoard_url = url + "PostLeaderBoard";
-		server.Query_url = url + "Query";
 	}
 
 	/// <summary>Applies one command through the host's side of the stand-in.</summary>

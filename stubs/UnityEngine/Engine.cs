@@ -243,8 +243,20 @@ namespace UnityEngine
 		public static void CaptureScreenshot(string filename) => System.IO.File.WriteAllBytes(filename, Convert.FromBase64String(
 			"iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg=="));
 
-		/// <summary>The page's side: there is no page.</summary>
-		public static void ExternalEval(string script) { }
+		/// <summary>
+		/// Stands in for the web page: for kongregateUnitySupport.initAPI('object', 'method') it calls that
+		/// method on that object with "userId|username|token" from KONGREGATE_USER, as the signed-in page
+		/// does; with no such setting it does nothing, as a page without Kongregate.
+		/// </summary>
+		public static void ExternalEval(string script)
+		{
+			var call = System.Text.RegularExpressions.Regex.Match(script, @"kongregateUnitySupport\.initAPI\('([^']*)',\s*'([^']*)'\)");
+			var user = Environment.GetEnvironmentVariable("KONGREGATE_USER");
+			var target = call.Success && user != null ? GameObject.Find(call.Groups[1].Value) : null;
+			if (target != null)
+				foreach (var behaviour in target.components.OfType<MonoBehaviour>().ToArray())
+					Engine.Send(behaviour, call.Groups[2].Value, user);
+		}
 	}
 
 	public static class Screen

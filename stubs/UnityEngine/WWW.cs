@@ -20,7 +20,7 @@ namespace UnityEngine
 		static async Task<string> Get(string url)
 		{
 			var proxy = Environment.GetEnvironmentVariable("http_proxy");
-			using var handler = new HttpClientHandler { UseProxy = proxy != null, Proxy = proxy != null ? new WebProxy(proxy) : null };
+			using var handler = new HttpClientHandler { UseProxy = proxy != null, Proxy = proxy != null ? new WebProxy(proxy, true) : null };
 			using var client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(30) };
 			using var response = await client.GetAsync(url);
 			response.EnsureSuccessStatusCode();
