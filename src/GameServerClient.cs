@@ -369,7 +369,7 @@ public class GameServerClient : MonoBehaviour
 		else
 		{
 			this.iUpdateCredVerified = 2;
-			((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Update Failed: \n", this.sDecr);
+			((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Update Failed: \n", UpdateCredResult.error);
 		}
 		yield return null;
 		this.iUpdateCredVerified = 0;
@@ -388,6 +388,7 @@ public class GameServerClient : MonoBehaviour
 		yield return fpResult;
 		if (string.IsNullOrEmpty(fpResult.error))
 		{
+			this.sDecr = fpResult.text;
 			if (fpResult.text.Contains("Profile detail emailed"))
 			{
 				this.ifpVerified = 1;
@@ -402,7 +403,7 @@ public class GameServerClient : MonoBehaviour
 		else
 		{
 			this.ifpVerified = 2;
-			((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Update Failed: \n", this.sDecr);
+			((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Update Failed: \n", fpResult.error);
 		}
 		yield return null;
 		this.ifpVerified = 0;

@@ -102,8 +102,8 @@ public class WebServiceTests : Scene, IClassFixture<Service>
 	public void ForgotPasswordMailsAKnownAddressOnly()
 	{
 		Run(client.Register("fgt", "pw", "fgt@example.org"));
-		Assert.StartsWith("Sent", Run(client.ForgotPassword("fgt@example.org")));
-		Assert.StartsWith("Update Failed", Run(client.ForgotPassword("who@example.org")));
+		Assert.Equal("Update Failed: \nNo profile with that e-mail address.", Run(client.ForgotPassword("who@example.org")));
+		Assert.Equal("Sent: \nProfile detail emailed", Run(client.ForgotPassword("fgt@example.org")));
 	}
 
 	[Fact]
@@ -167,6 +167,13 @@ public class WebServiceTests : Scene, IClassFixture<Service>
 		var down = Client("http://127.0.0.1:9/");
 		Engine.Frames(2);
 		Assert.Contains("There was an error posting the high score: Connection refused", down.gameObject.guiText.text);
+		Run(client.CheckCredentials("chk", "secret"));
+		foreach (var job in new[] { down.UpdateCredentials("a", "b", "c", "d", "e@f"), down.ForgotPassword("e@f") })
+		{
+			down.StartCoroutine_Auto(job);
+			Engine.Frames(2);
+			Assert.Equal("Update Failed: \nConnection refused (127.0.0.1:9)", down.gameObject.guiText.text);
+		}
 	}
 
 	[Fact]
