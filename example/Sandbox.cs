@@ -20,7 +20,6 @@ public static class Sandbox
 	/// <summary>Registers the scenes in build order and loads scene 0.</summary>
 	public static void Start()
 	{
-		Application.absoluteURL = "http://127.0.0.1/";
 		Engine.Scenes.Add(("Splash", () => new GameObject("Splash").AddComponent(typeof(SplashScreen))));
 		Engine.Scenes.Add(("SolarSystemSim", Build));
 		Engine.Scenes.Add(("Galaxy", Build));
@@ -58,15 +57,7 @@ public static class Sandbox
 			(emiter.projectile, emiter.minForce, emiter.maxForce, emiter.minMass, emiter.maxMass) = (dust.rigidbody, 2, 4, 1, 3);
 		}
 		var server = Make("MyUnityObject", Vector3.zero, 1, typeof(GUIText), typeof(GameServerClient)).GetComponent<GameServerClient>();
-		var url = (Environment.GetEnvironmentVariable("GAMESERVER_URL") ?? "http://127.0.0.1:5080/").TrimEnd('/') + "/";
-		server.CheckCredentials_url = url + "CheckCredentials";
-		server.Regestration_url = url + "Register";
-		server.UpdateCred_url = url + "UpdateCredentials";
-		server.ForgotPassword_url = url + "ForgotPassword";
-		server.PostPlayed_url = url + "PostPlayed";
-		server.gLeaderBoard_url = url + "GetLeaderBoard";
-		server.pLeaderBoard_url = url + "PostLeaderBoard";
-		server.Query_url = url + "Query";
+		Connect(server, (Environment.GetEnvironmentVariable("GAMESERVER_URL") ?? "http://127.0.0.1:5080/").TrimEnd('/') + "/");
 		foreach (var name in new[] { "Main Camera Left", "Main Camera Right" })
 		{
 			var camera = Make(name, Vector3.zero, 1, typeof(Camera), typeof(AudioSource));
@@ -78,6 +69,19 @@ public static class Sandbox
 		}
 		GameObject.Find("Main Camera Left").tag = "MainCamera";
 		Make("Spot Light", new Vector3(0, 100, 0), 1, typeof(Light), typeof(TorchToggle));
+	}
+
+	/// <summary>Points the client at the service's pages under that URL.</summary>
+	public static void Connect(GameServerClient server, string url)
+	{
+		server.CheckCredentials_url = url + "CheckCredentials";
+		server.Regestration_url = url + "Register";
+		server.UpdateCred_url = url + "UpdateCredentials";
+		server.ForgotPassword_url = url + "ForgotPassword";
+		server.PostPlayed_url = url + "PostPlayed";
+		server.gLeaderBoard_url = url + "GetLeaderBoard";
+		server.pLeaderBoard_url = url + "PostLeaderBoard";
+		server.Query_url = url + "Query";
 	}
 
 	/// <summary>Applies one command through the host's side of the stand-in.</summary>

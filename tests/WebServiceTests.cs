@@ -41,14 +41,7 @@ public class WebServiceTests : Scene, IClassFixture<Service>
 		var go = new GameObject("MyUnityObject");
 		go.AddComponent<GUIText>();
 		var client = go.AddComponent<GameServerClient>();
-		client.CheckCredentials_url = url + "CheckCredentials";
-		client.Regestration_url = url + "Register";
-		client.UpdateCred_url = url + "UpdateCredentials";
-		client.ForgotPassword_url = url + "ForgotPassword";
-		client.PostPlayed_url = url + "PostPlayed";
-		client.gLeaderBoard_url = url + "GetLeaderBoard";
-		client.pLeaderBoard_url = url + "PostLeaderBoard";
-		client.Query_url = url + "Query";
+		Sandbox.Connect(client, url);
 		return client;
 	}
 

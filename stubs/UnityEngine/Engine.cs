@@ -55,7 +55,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls the message of that name, private or public, if the script has it.</summary>
-		public static object Send(Component target, string message, params object[] args)
+		public static void Send(Component target, string message, params object[] args)
 		{
 			var key = (target.GetType(), message);
 			if (!messages.TryGetValue(key, out var method))
@@ -65,12 +65,8 @@ namespace UnityEngine
 						.FirstOrDefault(m => m.Name == message && m.GetParameters().Length == args.Length);
 				messages[key] = method;
 			}
-			if (method == null)
-				return null;
-			var result = method.Invoke(target, args);
-			if (result is IEnumerator routine)
+			if (method?.Invoke(target, args) is IEnumerator routine)
 				StartRoutine((MonoBehaviour)target, routine);
-			return result;
 		}
 
 		internal static void Wake(MonoBehaviour b)
@@ -226,7 +222,7 @@ namespace UnityEngine
 	{
 		public static int targetFrameRate { get; set; }
 		public static string loadedLevelName { get; internal set; }
-		/// <summary>The page the player runs in; the host sets it.</summary>
+		/// <summary>The page the player runs in: none here.</summary>
 		public static string absoluteURL = "";
 
 		internal static void Reset()

@@ -34,7 +34,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		public bool isDone => request.IsCompleted;
 		public string error => request.IsFaulted ? request.Exception.GetBaseException().Message : "";
 		public string text => request.IsCompletedSuccessfully ? request.Result : "";
 
