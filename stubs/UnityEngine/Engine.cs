@@ -47,13 +47,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static IEnumerable<FieldInfo> Fields(Type type)
-		{
-			for (; type != typeof(Object); type = type.BaseType)
-				foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					yield return f;
-		}
-
 		/// <summary>Calls the message of that name, private or public, if the script has it.</summary>
 		public static void Send(Component target, string message, params object[] args)
 		{

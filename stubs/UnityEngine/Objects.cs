@@ -31,11 +31,6 @@ namespace UnityEngine
 			var map = new Dictionary<Object, Object>();
 			var copy = CopyTree(source, map);
 			copy.name = source.name + "(Clone)";
-			foreach (var pair in map)
-				if (pair.Value is Component c)
-					foreach (var field in Engine.Fields(c.GetType()))
-						if (field.GetValue(c) is Object value && map.TryGetValue(value, out var mapped))
-							field.SetValue(c, mapped);
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			foreach (var c in map.Values.OfType<MonoBehaviour>().ToList())
