@@ -107,7 +107,7 @@ public class SandboxTests : Scene
 		Assert.Contains("Type: ParticleName: 7\nSpeed : ", screen);
 		Assert.Contains("Particle Mass(teragram) : " + 150000 * 0.0000000001f, screen);
 		Assert.Contains("Right click and hold", screen);
-		Assert.Contains("ValtaLin presents", screen);
+		Assert.Contains("(07/10/2012)", screen);
 	}
 
 	[Fact]

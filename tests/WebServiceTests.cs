@@ -60,9 +60,9 @@ public class WebServiceTests : Scene, IClassFixture<Service>
 		var first = client.gameObject.guiText.text;
 		Assert.EndsWith("It worked!!!! ", first);
 		Assert.Equal("0", SentRecord(first));
-		var second = SentRecord(Run(client.PostPlayed("ann", "Maze", "SolaSim", 2, "&Year=2026")));
+		var second = SentRecord(Run(client.PostPlayed("ann", "Maze", "Sandbox", 2, "&Year=2026")));
 		Assert.NotEqual("0", second);
-		Assert.Equal(second, SentRecord(Run(client.PostPlayed("ann", "Maze", "SolaSim", 3, "&Year=2026"))));
+		Assert.Equal(second, SentRecord(Run(client.PostPlayed("ann", "Maze", "Sandbox", 3, "&Year=2026"))));
 	}
 
 	[Fact]
@@ -103,8 +103,8 @@ public class WebServiceTests : Scene, IClassFixture<Service>
 	public void PostedScoresComeBackBestFirstWithRanks()
 	{
 		foreach (var (name, score) in new[] { ("ann", 10), ("bob", 30), ("cat", 20) })
-			Assert.EndsWith("It workedPostToLeaderBoard!!!! ", Run(client.postToLeaderBoard(name, "Race", "SolaSim", score)));
-		Assert.Equal("bob\ncat\nann\n30\n20\n10\n1\n2\n3\n", Run(client.getLeaderBoard("Race", "SolaSim", "ann")));
+			Assert.EndsWith("It workedPostToLeaderBoard!!!! ", Run(client.postToLeaderBoard(name, "Race", "Sandbox", score)));
+		Assert.Equal("bob\ncat\nann\n30\n20\n10\n1\n2\n3\n", Run(client.getLeaderBoard("Race", "Sandbox", "ann")));
 	}
 
 	[Fact]
@@ -121,7 +121,7 @@ public class WebServiceTests : Scene, IClassFixture<Service>
 		var player = new GameObject("Player") { tag = "Player" };
 		player.AddComponent<Rigidbody>();
 
-		Run(client.getLevel("SolaSim", "Maze", "1"));
+		Run(client.getLevel("Sandbox", "Maze", "1"));
 		Engine.Frames(3);
 
 		string[] Made(string name) => GameObject.FindGameObjectsWithTag("Untagged").Where(o => o.name == name + "(Clone)").Select(o => o.transform.position.ToString()).ToArray();
@@ -136,7 +136,7 @@ public class WebServiceTests : Scene, IClassFixture<Service>
 	[Fact]
 	public void CountLevelCountsTheGamesLevels()
 	{
-		Run(client.CountLevel("SolaSim", "Maze"));
+		Run(client.CountLevel("Sandbox", "Maze"));
 		Assert.Equal(2, client.iNumberOfLevels);
 	}
 
