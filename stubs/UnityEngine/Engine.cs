@@ -70,7 +70,7 @@ namespace UnityEngine
 			Send(b, "Main");
 		}
 
-		static void Each(string message, params object[] args)
+		static void Each(string message)
 		{
 			foreach (var o in objects.ToArray())
 				foreach (var c in o.components.ToArray())
@@ -84,7 +84,7 @@ namespace UnityEngine
 						}
 						else if (!b.started)
 							continue;
-						Send(b, message, args);
+						Send(b, message);
 					}
 		}
 
@@ -153,7 +153,6 @@ namespace UnityEngine
 			foreach (var o in objects.ToArray())
 				if (!o.keepOnLoad && o.transform.parentTransform == null)
 					Remove(o);
-			routines.RemoveAll(r => r.owner.destroyed);
 			Physics.overlaps.Clear();
 			Application.loadedLevelName = Scenes[index].name;
 			Scenes[index].build();
