@@ -44,10 +44,7 @@ public class GameServer
 			try { context = listener.GetContext(); }
 			catch (HttpListenerException) { return; }
 			catch (ObjectDisposedException) { return; }
-			string answer;
-			lock (users)
-				answer = Answer(context.Request.Url.AbsolutePath.Split('/').Last(), Decode(context.Request.RawUrl));
-			var body = Encoding.ASCII.GetBytes(answer);
+			var body = Encoding.ASCII.GetBytes(Answer(context.Request.Url.AbsolutePath.Split('/').Last(), Decode(context.Request.RawUrl)));
 			context.Response.OutputStream.Write(body, 0, body.Length);
 			context.Response.Close();
 		}
