@@ -511,8 +511,7 @@ public class MouseOrbit : MonoBehaviour {
 		// Throttles spawns by time; after a spawn the wait is updateInterval * 1e-5, e.g. 40 gives
 		// 0.0004 s, so spawning is close to once per frame.
 		timeLeft -= Time.deltaTime;
-		// Uses <=, so the count may reach maxParticles + 1.
-		if (timeLeft <= 0 && CommetCount <= maxParticles) 
+		if (timeLeft <= 0 && CommetCount < maxParticles) 
 		{
 			ray = camera.ScreenPointToRay (Input.mousePosition);		
 			timeLeft = updateInterval * 0.00001f ;

@@ -88,9 +88,9 @@ public class SandboxTests : Scene
 		Assert.Equal(2, Left.cloneInc);
 		Assert.NotNull(GameObject.Find("/Root/2"));
 
-		Left.maxParticles = 20;
-		Do("hold mouse 1", "frames 100");
-		Assert.Equal(21, Left.CommetCount);
+		Do("hold mouse 1", "frames 120");
+		Assert.Contains("Remaining Particles: 100/100", Do("screen"));
+		Assert.Equal(100, Left.cloneInc);
 	}
 
 	[Fact]
