@@ -144,6 +144,9 @@ public class SandboxTests : Scene
 		Assert.Equal((0f, 0.5f), (Left.camera.rect.x, Left.camera.rect.width));
 		Assert.Equal((0.5f, 0.5f), (right.rect.x, right.rect.width));
 		Assert.Contains("[View in 3D]", Do("screen"));
+		var body = (Rigidbody)Object.Instantiate(Left.Dust, Left.transform.position + Left.transform.forward * 100, Quaternion.identity);
+		Do("mouse 256 384", "tap mouse 0");
+		Assert.Equal(body.transform, Left.target);
 		Do("click View in 3D", "frames 41");
 		Assert.Equal((1f, 0f), (Left.camera.rect.width, right.rect.width));
 		Assert.Contains("[Normal view]", Do("screen"));

@@ -275,11 +275,11 @@ namespace UnityEngine
 
 		public static Camera main { get { var go = GameObject.FindWithTag("MainCamera"); return go ? go.camera : null; } }
 
-		/// <summary>From the camera through that pixel, with a 60° vertical view.</summary>
+		/// <summary>From the camera through that pixel of its viewport (rect), with a 60° vertical view.</summary>
 		public Ray ScreenPointToRay(Vector3 pixel)
 		{
-			float tan = (float)Math.Tan(Math.PI / 6);
-			var local = new Vector3((pixel.x / Screen.width * 2 - 1) * tan * Screen.width / Screen.height, (pixel.y / Screen.height * 2 - 1) * tan, 1);
+			float tan = (float)Math.Tan(Math.PI / 6), width = rect.width * Screen.width, height = rect.height * Screen.height;
+			var local = new Vector3(((pixel.x - rect.x * Screen.width) / width * 2 - 1) * tan * width / height, ((pixel.y - rect.y * Screen.height) / height * 2 - 1) * tan, 1);
 			return new Ray(transform.position, transform.rotation * local);
 		}
 	}
