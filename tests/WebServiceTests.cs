@@ -87,6 +87,8 @@ public class WebServiceTests : Scene, IClassFixture<Service>
 	{
 		Run(client.Register("upd", "old", "upd@example.org"));
 		Assert.StartsWith("Update Failed", Run(client.UpdateCredentials("upd", "upd2", "wrong", "new", "upd@example.org")));
+		Run(client.Register("own", "pw", "own@example.org"));
+		Assert.StartsWith("Update Failed", Run(client.UpdateCredentials("upd", "own", "old", "new", "upd@example.org")));
 		Assert.StartsWith("Update succeful", Run(client.UpdateCredentials("upd", "upd2", "old", "new", "upd@example.org")));
 		Assert.StartsWith("Credentials confirmed", Run(client.CheckCredentials("upd2", "new")));
 	}
@@ -104,6 +106,7 @@ public class WebServiceTests : Scene, IClassFixture<Service>
 	{
 		foreach (var (name, score) in new[] { ("ann", 10), ("bob", 30), ("cat", 20) })
 			Assert.EndsWith("It workedPostToLeaderBoard!!!! ", Run(client.postToLeaderBoard(name, "Race", "Sandbox", score)));
+		Run(client.postToLeaderBoard("dan", "Race", "Other", 40));
 		Assert.Equal("bob\ncat\nann\n30\n20\n10\n1\n2\n3\n", Run(client.getLeaderBoard("Race", "Sandbox", "ann")));
 	}
 
@@ -125,10 +128,11 @@ public class WebServiceTests : Scene, IClassFixture<Service>
 		Engine.Frames(3);
 
 		string[] Made(string name) => GameObject.FindGameObjectsWithTag("Untagged").Where(o => o.name == name + "(Clone)").Select(o => o.transform.position.ToString()).ToArray();
-		Assert.Equal(new[] { "(2.0, 1.0, -2.0)", "(4.0, 1.0, -2.0)", "(6.0, 1.0, -2.0)", "(6.0, 1.0, -4.0)" }, Made("Wall"));
+		Assert.Equal(new[] { "(2.0, 1.0, -2.0)", "(4.0, 1.0, -2.0)", "(6.0, 1.0, -2.0)", "(6.0, 1.0, -4.0)", "(6.0, 1.0, -6.0)" }, Made("Wall"));
 		Assert.Equal(new[] { "(2.0, 3.0, -6.0)" }, Made("Enemy"));
 		Assert.Equal(new[] { "(4.0, 2.0, -6.0)" }, Made("Item"));
-		Assert.Equal(4, Made("Floor").Length);
+		Assert.Equal(9, Made("Floor").Length);
+		Assert.Contains("(6.0, -1.0, -6.0)", Made("Floor"));
 		Assert.Equal("(4.0, 2.0, -4.0)", player.transform.position.ToString());
 		Assert.False(player.rigidbody.isKinematic);
 	}
@@ -160,7 +164,8 @@ public class WebServiceTests : Scene, IClassFixture<Service>
 		var down = Client("http://127.0.0.1:9/");
 		Engine.Frames(2);
 		Assert.Contains("There was an error posting the high score: Connection refused", down.gameObject.guiText.text);
-		Run(client.CheckCredentials("chk", "secret"));
+		client.CheckCredentials_url += "Typo";
+		Assert.Equal("Credentials not confirmed: \nResponse status code does not indicate success: 404 (Not Found).", Run(client.CheckCredentials("chk", "secret")));
 		foreach (var job in new[] { down.UpdateCredentials("a", "b", "c", "d", "e@f"), down.ForgotPassword("e@f") })
 		{
 			down.StartCoroutine_Auto(job);

@@ -14,7 +14,7 @@ public class GameServer
 {
 	readonly HttpListener listener = new HttpListener();
 	readonly Dictionary<string, (string password, string email)> users = new Dictionary<string, (string, string)>();
-	readonly Dictionary<(string type, string name), int> scores = new Dictionary<(string, string), int>();
+	readonly Dictionary<(string game, string type, string name), int> scores = new Dictionary<(string, string, string), int>();
 	readonly HashSet<int> records = new HashSet<int>();
 	readonly string[][] levels = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "levels.csv"))
 		.Where(l => !l.StartsWith("#")).Select(l => l.Split(',')).ToArray();
@@ -44,7 +44,10 @@ public class GameServer
 			try { context = listener.GetContext(); }
 			catch (HttpListenerException) { return; }
 			catch (ObjectDisposedException) { return; }
-			var body = Encoding.ASCII.GetBytes(Answer(context.Request.Url.AbsolutePath.Split('/').Last(), Decode(context.Request.RawUrl)));
+			var answer = Answer(context.Request.Url.AbsolutePath.Split('/').Last(), Decode(context.Request.RawUrl));
+			if (answer == null)
+				context.Response.StatusCode = 404;
+			var body = Encoding.ASCII.GetBytes(answer ?? "Not found");
 			context.Response.OutputStream.Write(body, 0, body.Length);
 			context.Response.Close();
 		}
@@ -79,6 +82,8 @@ public class GameServer
 			case "UpdateCredentials":
 				if (!users.TryGetValue(Value("oldusername"), out var old) || old.password != Value("oldpassword"))
 					return "User not updated: wrong user name or password.";
+				if (Value("UserName") != Value("oldusername") && users.ContainsKey(Value("UserName")))
+					return "User exists allready!";
 				users.Remove(Value("oldusername"));
 				users[Value("UserName")] = (Value("password"), Value("emailAddress"));
 				return "User updated.";
@@ -89,14 +94,16 @@ public class GameServer
 					records.Add(record = records.Count + 1);
 				return "RecID:" + record;
 			case "PostLeaderBoard":
-				scores[(Value("GameType"), Value("UserName"))] = int.Parse(Value("score"));
+				scores[(Value("GameName"), Value("GameType"), Value("UserName"))] = int.Parse(Value("score"));
 				return "Score posted.";
 			case "GetLeaderBoard":
-				return string.Concat(scores.Where(s => s.Key.type == Value("GameType")).OrderByDescending(s => s.Value).Select(s => s.Key.name + "," + s.Value + "|"));
+				return string.Concat(scores.Where(s => s.Key.game == Value("GameName") && s.Key.type == Value("GameType")).OrderByDescending(s => s.Value).Select(s => s.Key.name + "," + s.Value + "|"));
 			case "Query":
 				return Xor(Select(query));
-			default:
+			case "skiplogin.htm":
 				return "OK";
+			default:
+				return null;
 		}
 	}
 
