@@ -250,7 +250,7 @@ public class CometOrbitCamera : MonoBehaviour {
 		float _xpos = 0;
 					// Get a smooth move from the current position to the position based on input from the axis
 					// Normaly this will be a more subtle change from where we currently are
-					_xpos =  Mathf.Lerp(pos1.x, (averageTargetPos.x + 1)/cloneInc, Time.time * 2F);
+					_xpos =  Mathf.Lerp(pos1.x, cloneInc > 0 ? (averageTargetPos.x + 1)/cloneInc : pos1.x, Time.time * 2F);
 					// Using the _xpos variable update the transform's position on the xaxis
 					Vector3 lfoot1 = target.transform.position;
 					lfoot1.x = _xpos;
@@ -260,7 +260,7 @@ public class CometOrbitCamera : MonoBehaviour {
 					// Get a smooth move from the current rotation to the rotation based on input from the axis
 					// Normaly this will be a more subtle change from where we currently are
 					
-					_ypos = Mathf.Lerp(pos1.y, (averageTargetPos.y + 1)/cloneInc, Time.time* 2F);
+					_ypos = Mathf.Lerp(pos1.y, cloneInc > 0 ? (averageTargetPos.y + 1)/cloneInc : pos1.y, Time.time* 2F);
 					
 					// Using the _ypos variable update the transform's position on the yaxis
 					lfoot1 = target.transform.position;
@@ -270,7 +270,7 @@ public class CometOrbitCamera : MonoBehaviour {
 					float _zpos = 0;
 					// Get a smooth move from the current position to the position based on input from the axis
 					// Normaly this will be a more subtle change from where we currently are
-					_zpos = Mathf.Lerp(pos1.z, (averageTargetPos.z+1)/cloneInc, Time.time* 2F);
+					_zpos = Mathf.Lerp(pos1.z, cloneInc > 0 ? (averageTargetPos.z+1)/cloneInc : pos1.z, Time.time* 2F);
 					// Using the _zpos variable update the transform's position on the zaxis
 					lfoot1 = target.transform.position;
 					lfoot1.z = _zpos; 

@@ -174,6 +174,12 @@ public class ScriptJobsTests : Scene
 		Engine.Frames(1);
 		Assert.Equal(new Vector3(3.5f, 3.5f, 4.5f) + Quaternion.Euler(0, 180, 0) * new Vector3(2, 0, -10) + "", camera.transform.position + "");
 		Assert.False(swarm.GuiActive);
+
+		// With the herd gone, the target stays where it was.
+		foreach (var herd in GameObject.FindGameObjectsWithTag("Herbivour"))
+			Object.Destroy(herd);
+		Engine.Frames(2);
+		Assert.Equal(new Vector3(3.5f, 3.5f, 4.5f).ToString(), target.transform.position.ToString());
 	}
 
 	[Fact]
