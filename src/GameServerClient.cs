@@ -280,7 +280,7 @@ public class GameServerClient : MonoBehaviour
 			((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Credentials not confirmed: \n", LogResult.error);
 		}
 		yield return null;
-		this.iLogginVerified = 2;
+		this.iLogginVerified = 0;
 	}
 
     public virtual IEnumerator Register(object UserName, object password, object emailAddress)

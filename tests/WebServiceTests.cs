@@ -3,6 +3,7 @@ using System.Collections;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -79,6 +80,8 @@ public class WebServiceTests : Scene, IClassFixture<Service>
 	{
 		Run(client.Register("chk", "secret", "chk@example.org"));
 		Assert.Equal("Credentials confirmed: \nCredentials are confirmed.", Run(client.CheckCredentials("chk", "secret")));
+		// Once the coroutine is over the status goes back to none, not to failed.
+		Assert.Equal(0, typeof(GameServerClient).GetField("iLogginVerified", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(client));
 		Assert.StartsWith("Credentials are not confirmed", Run(client.CheckCredentials("chk", "guess")));
 	}
 
