@@ -24,6 +24,7 @@ public class GameServerClient : MonoBehaviour
     public virtual IEnumerator createObject()
 	{
 		int MostPosZ = default(int);
+		this.MostPosX = default(int);
 
 		this.Player = ((Transform) ((GameObject) GameObject.FindWithTag("Player")).transform);
 		for (int arrX = 0; arrX < this.iObjects; ++arrX)
@@ -129,8 +130,8 @@ public class GameServerClient : MonoBehaviour
 				}
 			}
 			if (this.OBJ != null) UnityEngine.Object.Instantiate(this.OBJ, new Vector3(((float) this.PosX), ((float) this.PosY), ((float) (-this.PosZ))), Quaternion.identity);
-			this.MostPosX = int.Parse(this.arrObject[arrX, 0]);
-			MostPosZ = int.Parse(this.arrObject[arrX, 1]);
+			this.MostPosX = Math.Max(this.MostPosX, int.Parse(this.arrObject[arrX, 0]));
+			MostPosZ = Math.Max(MostPosZ, int.Parse(this.arrObject[arrX, 1]));
 		}
 		for (int X = 1; X <= this.MostPosX; ++X)
 		{
