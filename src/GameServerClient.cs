@@ -452,7 +452,7 @@ public class GameServerClient : MonoBehaviour
 	{
 		this.arrObject = ((string[,]) Array.CreateInstance(typeof(string), new int[] { 3000, 5} ));
 		GameServerClient myUnityObject = this;
-		object obj = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "Select x,y,z,ot,tn from vLevel where gamename = '", GameServerClient.EscapeSqlValue(GameName)), "' and Gametype = '"), GameServerClient.EscapeSqlValue(GameType)), "' and ln = '"), GameServerClient.EscapeSqlValue(LevelName)), "' and rTrim(ot) > ''");
+		object obj = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "Query=Select x,y,z,ot,tn from vLevel where gamename = @GameName and Gametype = @GameType and ln = @LevelName and rTrim(ot) > ''&GameName=", GameName), "&GameType="), GameType), "&LevelName="), LevelName);
 		if (!(obj is string)) obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
 		myUnityObject.sToEncrParam = (string) obj;
 		this.sEncrParam = this.cryptStr(this.sToEncrParam).ToString();
@@ -492,19 +492,19 @@ public class GameServerClient : MonoBehaviour
     public virtual IEnumerator CountLevel(object GameName, object GameType)
 	{
 		this.arrObject = ((string[,]) Array.CreateInstance(typeof(string), new int[] { 3000, 5} ));
-		this.sToEncrParam = "SELECT  count(distinct ln) FROM [DB_5147_gaming].[dbo].[vLevel] where GameName = '$GameName' and  GameType = '$GameType'";
+		this.sToEncrParam = "Query=SELECT  count(distinct ln) FROM [DB_5147_gaming].[dbo].[vLevel] where GameName = @GameName and  GameType = @GameType&GameName=$GameName&GameType=$GameType";
 		GameServerClient myUnityObject = this;
 		string to_enc = this.sToEncrParam;
 		string oldValue = "$GameName";
 		object obj = GameName;
 		if (!(obj is string)) obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
-		myUnityObject.sToEncrParam = to_enc.Replace(oldValue, GameServerClient.EscapeSqlValue(obj));
+		myUnityObject.sToEncrParam = to_enc.Replace(oldValue, (string) obj);
 		GameServerClient myUnityObject2 = this;
 		string to_enc2 = this.sToEncrParam;
 		string oldValue2 = "$GameType";
 		object obj2 = GameType;
 		if (!(obj2 is string)) obj2 = Boo.Lang.Runtime.RuntimeServices.Coerce(obj2, typeof(string));
-		myUnityObject2.sToEncrParam = to_enc2.Replace(oldValue2, GameServerClient.EscapeSqlValue(obj2));
+		myUnityObject2.sToEncrParam = to_enc2.Replace(oldValue2, (string) obj2);
 		this.sEncrParam = this.cryptStr(this.sToEncrParam).ToString();
 		this.Query_url_Full = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Query_url, "?"), WWW.EscapeURL(this.sEncrParam));
 		WWW clResult = new WWW(this.Query_url_Full);
@@ -522,12 +522,6 @@ public class GameServerClient : MonoBehaviour
 			retval = int.Parse(arrLevels[0]);
 		}
 		this.iNumberOfLevels = retval;
-	}
-
-    private static string EscapeSqlValue(object value)
-	{
-		if (value == null) return string.Empty;
-		return value.ToString().Replace("'", "''");
 	}
 
     public virtual IEnumerator SkipCount()

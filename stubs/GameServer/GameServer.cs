@@ -7,7 +7,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Threading;
 
 public class GameServer
@@ -99,7 +98,7 @@ public class GameServer
 			case "GetLeaderBoard":
 				return string.Concat(scores.Where(s => s.Key.game == Value("GameName") && s.Key.type == Value("GameType")).OrderByDescending(s => s.Value).Select(s => s.Key.name + "," + s.Value + "|"));
 			case "Query":
-				return Xor(Select(query));
+				return Xor(Select(Value("Query"), Value));
 			case "skiplogin.htm":
 				return "OK";
 			default:
@@ -107,13 +106,12 @@ public class GameServer
 		}
 	}
 
-	/// <summary>Answers the client's two queries: a level's rows, or the number of a game's levels.</summary>
-	string Select(string sql)
+	/// <summary>Answers the client's two queries, with the values of their parameters: a level's rows, or the number of a game's levels.</summary>
+	string Select(string sql, Func<string, string> Value)
 	{
-		var quoted = Regex.Matches(sql, "'((?:[^']|'')*)'").Select(m => m.Groups[1].Value.Replace("''", "'")).ToArray();
+		var game = levels.Where(l => l[0] == Value("GameName") && l[1] == Value("GameType"));
 		if (sql.Contains("count(distinct ln)"))
-			return levels.Where(l => l[0] == quoted[0] && l[1] == quoted[1]).Select(l => l[2]).Distinct().Count() + "|";
-		var rows = levels.Where(l => l[0] == quoted[0] && l[1] == quoted[1] && l[2] == quoted[2]);
-		return string.Concat(rows.Select(l => string.Join(",", l.Skip(3)) + "|")) + "^|";
+			return game.Select(l => l[2]).Distinct().Count() + "|";
+		return string.Concat(game.Where(l => l[2] == Value("LevelName")).Select(l => string.Join(",", l.Skip(3)) + "|")) + "^|";
 	}
 }
