@@ -469,10 +469,10 @@ public class GameServerClient : MonoBehaviour
 			string[] arrLevel = this.sDecr.Split(new char[] { "|"[0] });
 			int i = 0;
 			bool bOK = true;
-			while (bOK)
+			while (bOK && i < arrLevel.Length)
 			{
 				string[] arrLevelSplit = arrLevel[i].Split(new char[] { ","[0] });
-				if (arrLevelSplit[0] == "^")
+				if (arrLevelSplit[0] == "^" || arrLevelSplit.Length < 5)
 				{
 					bOK = false;
 					break;

@@ -538,7 +538,7 @@ public class MouseOrbit : MonoBehaviour {
 				//Choose Force Direction
 				
 				//Force of attraction towards the sun is increased by the decrease from the centre of mass weight force
-				s_distance = (int)(Vector3.Distance( objSun.transform.position, clone.transform.position)+ 0.001f);
+				s_distance = (int)(Mathf.Max(Vector3.Distance( objSun.transform.position, clone.transform.position), 1)+ 0.001f);
 				// Force falls with distance and rises with mass, e.g. distance 100 with mass
 				// 150000 gives force range * 0.1 * 0.00225.
 				clone.AddRelativeForce(Vector3.left * Random.Range(minForce,maxForce) / (s_distance * 0.1f ) * (clone.rigidbody.mass * 0.000000015f));

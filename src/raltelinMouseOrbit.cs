@@ -88,8 +88,8 @@ public class raltelinMouseOrbit : MonoBehaviour {
 					  if (Physics.Linecast(targetCinamatic.position, transform.position, out hit)){
 					         AvoidObject=hit.distance;
 					   	     // If something blocks the line to the target, the camera moves to 1.3
-					   	     // units short of the hit; a hit at 5 puts it 3.7 from the target.
-					   	     position = rotation * new Vector3(0.0f, 0.0f, -(AvoidObject-1.3f)) + targetCinamatic.position;
+					   	     // units short of the hit, but not past the target; a hit at 5 puts it 3.7 from the target.
+					   	     position = rotation * new Vector3(0.0f, 0.0f, -Mathf.Max(AvoidObject-1.3f, 0)) + targetCinamatic.position;
 					         transform.position = position;
 					   	 }
 	 
@@ -104,15 +104,14 @@ public class raltelinMouseOrbit : MonoBehaviour {
 					transform.localRotation = Quaternion.Lerp(transform.localRotation, SaveRot[0], Time.deltaTime * 10);
 				}
 				
-				// Unlike view 0, views 1 and 2 do no null check on their targets.
-				if (camno == 1) {
+				if (camno == 1 && targetInCar != null) {
 					SavePos[1] = targetInCar.position; 
 					SaveRot[1] = targetInCar.rotation; 
 					transform.localPosition = SavePos[1];
 					transform.localRotation = Quaternion.Lerp(transform.localRotation, SaveRot[1], Time.deltaTime * 15);
 				}
 				
-				if (camno == 2 ) {
+				if (camno == 2 && targetfrontCar != null) {
 					SavePos[2] = targetfrontCar.position;
 					SaveRot[2] = targetfrontCar.rotation;
 					transform.localPosition = SavePos[2];
