@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 11, through the example's scenes and commands, as a player runs them.</summary>
+/// <summary>The particle sandbox, through the example's scenes and commands, as a player runs them.</summary>
 public class SandboxTests : Scene
 {
 	public SandboxTests()

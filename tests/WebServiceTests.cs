@@ -26,7 +26,7 @@ public sealed class Service : IDisposable
 	public void Dispose() => server.Stop();
 }
 
-/// <summary>Jobs 12 and 23 to 32: GameServerClient on an object with a GUIText, in the frame loop.</summary>
+/// <summary>The web-service client: GameServerClient on an object with a GUIText, in the frame loop.</summary>
 public class WebServiceTests : Scene, IClassFixture<Service>
 {
 	readonly GameServerClient client;
@@ -46,9 +46,9 @@ public class WebServiceTests : Scene, IClassFixture<Service>
 		return client;
 	}
 
-	string Run(IEnumerator job)
+	string Run(IEnumerator request)
 	{
-		client.StartCoroutine_Auto(job);
+		client.StartCoroutine_Auto(request);
 		Engine.Frames(2);
 		return client.gameObject.guiText.text;
 	}
@@ -169,9 +169,9 @@ public class WebServiceTests : Scene, IClassFixture<Service>
 		Assert.Contains("There was an error posting the high score: Connection refused", down.gameObject.guiText.text);
 		client.CheckCredentials_url += "Typo";
 		Assert.Equal("Credentials not confirmed: \nResponse status code does not indicate success: 404 (Not Found).", Run(client.CheckCredentials("chk", "secret")));
-		foreach (var job in new[] { down.UpdateCredentials("a", "b", "c", "d", "e@f"), down.ForgotPassword("e@f") })
+		foreach (var request in new[] { down.UpdateCredentials("a", "b", "c", "d", "e@f"), down.ForgotPassword("e@f") })
 		{
-			down.StartCoroutine_Auto(job);
+			down.StartCoroutine_Auto(request);
 			Engine.Frames(2);
 			Assert.Equal("Update Failed: \nConnection refused (127.0.0.1:9)", down.gameObject.guiText.text);
 		}

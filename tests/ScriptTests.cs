@@ -6,8 +6,8 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 13 to 21: each script on its object in the frame loop, fed input.</summary>
-public class ScriptJobsTests : Scene
+/// <summary>The other scripts: each on its object in the frame loop, fed input.</summary>
+public class ScriptTests : Scene
 {
 	[Fact]
 	public void DestroyersRemoveBodiesEnteringOnceAndLetThePlanePass()

@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 22, and the sun's pull (Magnetic).</summary>
-public class MissingClassesTests : Scene
+/// <summary>The car camera (raltelinMouseOrbit with GUIController2), and the sun's pull (Magnetic).</summary>
+public class CarCameraAndSunPullTests : Scene
 {
 	[Fact]
 	public void CarCameraFindsTheChosenCarCyclesViewsAndOrbitsShortOfObstacles()
