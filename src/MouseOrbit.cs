@@ -27,14 +27,14 @@ public class MouseOrbit : MonoBehaviour {
 	private GameObject[] detonatorPrefabs; // array of explotion types.
 	public float timeScale = 1.0f;
 	public int maxParticles;
-	private object startTime;
+	private float startTime;
 	private string textTime;
 	private int hour;
 	private int minutes;
 	private int seconds;
 	private int fraction;
 	private int guiTime;
-	object _guiRect;
+	Rect _guiRect;
 	public string view = "3D view";
 	public bool ourView = false;
     public GameObject Obj1;
@@ -159,18 +159,17 @@ public class MouseOrbit : MonoBehaviour {
 	void OnGUI()
 	{
 		
-		bool toggleBool = true;
 		GUI.skin = GUISKIN;
-		if (transform.name == "Main Camera Left" && GuiActive == toggleBool)
+		if (transform.name == "Main Camera Left" && GuiActive == true)
 		{
 			// Only the left camera draws the GUI, so in split view the panels appear once rather
 			// than per eye.
 			_guiRect = new Rect (Screen.width-300, Screen.height-Screen.height+7,300,120);
-			GUILayout.BeginArea((Rect) _guiRect);
+			GUILayout.BeginArea(_guiRect);
 			GUILayout.BeginVertical();
 			
 			if(target != null)
-				guiTime = Mathf.RoundToInt(Time.time - (float)startTime);
+				guiTime = Mathf.RoundToInt(Time.time - startTime);
 			// Each field is split from whole seconds, so the fraction is always 0; e.g. 3725 s
 			// reads 01:02:05.
 			hour = (guiTime / 3600) % 21600;
@@ -207,7 +206,7 @@ public class MouseOrbit : MonoBehaviour {
 			
 			//Draw the Help Menu
 			_guiRect = new Rect (Screen.width-330, Screen.height-125,330,200);
-			GUILayout.BeginArea((Rect) _guiRect);
+			GUILayout.BeginArea(_guiRect);
 			GUILayout.BeginVertical();
 			GUILayout.Label("Right click and hold  ­- To Spawn Particles \nLeft Click any thing- To get more infomatoin \nClick and hold the scroll button ­-  to rotate around object \nTap L - Toggle Spot Light");
 			
@@ -215,7 +214,7 @@ public class MouseOrbit : MonoBehaviour {
 			GUILayout.EndArea();
 			
 			_guiRect = new Rect (7, 7,250,200);
-			GUILayout.BeginArea((Rect) _guiRect);
+			GUILayout.BeginArea(_guiRect);
 			GUILayout.BeginVertical();
 			GUILayout.Label("ValtaLin presents... SolaSim (07/10/2012)\nProgenises(Sound track) was produced by the ValtaLin Sound Studio.");
 			
@@ -224,7 +223,7 @@ public class MouseOrbit : MonoBehaviour {
 			
 			
 			_guiRect = new Rect (7, Screen.height-525,330,525);
-			GUILayout.BeginArea((Rect) _guiRect);
+			GUILayout.BeginArea(_guiRect);
 			GUILayout.BeginVertical();
 			
 			GUILayout.Label("Time Scale: " +Time.timeScale );
@@ -360,7 +359,7 @@ public class MouseOrbit : MonoBehaviour {
 		{
 			
 			_guiRect = new Rect (Screen.width*0.35f, Screen.height-40,330,200);
-			GUILayout.BeginArea((Rect) _guiRect);
+			GUILayout.BeginArea(_guiRect);
 			GUILayout.BeginVertical();
 			GUILayout.Label("        SpaceBar - Toggle GUI \n(Recommended off to save FPS)");
 			

@@ -5,7 +5,7 @@ public class SplashScreen : MonoBehaviour {
 	
 	
 	private bool toggleBool = false;
-	object _guiRect;
+	Rect _guiRect;
 	public int guiTime;
 	public int Timeleft;
 	public int seconds;
@@ -25,7 +25,7 @@ public class SplashScreen : MonoBehaviour {
 		
 		
 		_guiRect = new Rect (7, 7,400,200);
-		GUILayout.BeginArea((Rect) _guiRect);
+		GUILayout.BeginArea(_guiRect);
 		GUILayout.BeginVertical();
 		GUILayout.Label("Instructions:\nRight click and hold  ­- To Spawn Particles \nLeft Click any thing- To get more infomatoin \nClick and hold the scroll button ­-  to rotate around object \nTap L - Toggle Spot Light");
 		
@@ -33,7 +33,7 @@ public class SplashScreen : MonoBehaviour {
 		GUILayout.EndArea();
 		
 		_guiRect = new Rect (Screen.width-200, Screen.height-Screen.height+7,330,200);
-		GUILayout.BeginArea((Rect) _guiRect);
+		GUILayout.BeginArea(_guiRect);
 		GUILayout.BeginVertical();
 		GUILayout.Label("        Starts in... " + Timeleft);
 		

@@ -3,11 +3,11 @@ using UnityEngine;
 [System.Serializable]
 public class TorchToggle : MonoBehaviour {
 	public virtual void Start() {
-		((Light)gameObject.light).enabled = false;
+		gameObject.light.enabled = false;
 	}
 	
 	public virtual void Update() {
-		if (Input.GetButtonUp("toggleTorch")) ((Light)gameObject.light).enabled = !((Light)gameObject.light).enabled;
+		if (Input.GetButtonUp("toggleTorch")) gameObject.light.enabled = !gameObject.light.enabled;
 	}
 	
 	public new virtual void Main() {
