@@ -15,8 +15,8 @@ public class CometOrbitCamera : MonoBehaviour {
 	public Transform target;
 	public Transform objSun;
 
-	public float distance = 10.0f;//bm4
-	public int distance1;//bm4
+	public float distance = 10.0f;
+	public int distance1;
 	
 	private object startTime;
 	
@@ -38,16 +38,14 @@ public class CometOrbitCamera : MonoBehaviour {
 	/// </summary>
 	public float updateInterval; // for GUI
 	public float timeLeft; // what to do for minute resolution
-	//bm5
 	public float xSpeed = 250.0f;
 	public float ySpeed = 120.0f;
-	public int CurrentIndex;//bm4
+	public int CurrentIndex;
 	
-	public int s_distance;//bm4
+	public int s_distance;
 	
 	public int yMinLimit = -20;
 	public int yMaxLimit = 80;
-	//bm5
 	
 	private float x = 0.0f;
 	private float y = 0.0f;
@@ -110,7 +108,7 @@ public class CometOrbitCamera : MonoBehaviour {
 		startTime =Time.time; // may need to correct this for Hours Vs Seconds start.
 		
 		// Caps rendering at 40 frames per second for the whole application, not just this camera.
-		Application.targetFrameRate = 40;//NEW ADDITION
+		Application.targetFrameRate = 40;
 	}
 	
 	// Use this for initialization
@@ -122,11 +120,9 @@ public class CometOrbitCamera : MonoBehaviour {
 	
 	
 	
-		//bm5
 		Vector3 angles = transform.eulerAngles;
         x = angles.y;
         y = angles.x;
-		//bm5
 		// Make the rigid body not change rotation
 		if (rigidbody)
   		rigidbody.freezeRotation = true;
@@ -174,8 +170,6 @@ public class CometOrbitCamera : MonoBehaviour {
 			}
 				
 					//Get the starting position of the object.
-				 	Quaternion targetRot;
-        			targetRot = target.transform.rotation;
 					Vector3 pos = target.transform.position;
 		
 		
@@ -184,31 +178,31 @@ public class CometOrbitCamera : MonoBehaviour {
 					// Normaly this will be a more subtle change from where we currently are
 					_xpos =  Mathf.Lerp(pos.x,position.x, Time.time * 0.01F);
 					// Using the _xpos variable update the transform's position on the xaxis
-					Vector3 lfoot = this.transform.position;
-					lfoot.x = _xpos;
-					this.transform.position = lfoot; // this value will vary between: 57-130 as I move the mouse left to right.
+					Vector3 cameraPos = this.transform.position;
+					cameraPos.x = _xpos;
+					this.transform.position = cameraPos; // this value will vary between: 57-130 as I move the mouse left to right.
 
 					 float _ypos = 0;
 					// Get a smooth move from the current rotation to the rotation based on input from the axis
 					// Normaly this will be a more subtle change from where we currently are
 					_ypos = Mathf.Lerp(pos.y, position.y, Time.time * 0.01F);
 					// Using the _ypos variable update the transform's position on the yaxis
-					lfoot = this.transform.position;
-					lfoot.y = _ypos; // this value will vary between: 3 (shows top of origin ball) - 17 bottom origin (cannot see it.)
-					this.transform.position = lfoot;
+					cameraPos = this.transform.position;
+					cameraPos.y = _ypos; // this value will vary between: 3 (shows top of origin ball) - 17 bottom origin (cannot see it.)
+					this.transform.position = cameraPos;
 					
 					 float _zpos = 0;
 					// Get a smooth move from the current position to the position based on input from the axis
 					// Normaly this will be a more subtle change from where we currently are
 					_zpos = Mathf.Lerp(pos.z, position.z, Time.time * 0.01F);
 					// Using the _zpos variable update the transform's position on the zaxis
-					lfoot = this.transform.position;
-					lfoot.z = _zpos; // this value will vary between: 3 (shows top of origin ball) - 17 bottom origin (cannot see it.) -95 to -142
-					this.transform.position = lfoot;
+					cameraPos = this.transform.position;
+					cameraPos.z = _zpos; // this value will vary between: 3 (shows top of origin ball) - 17 bottom origin (cannot see it.) -95 to -142
+					this.transform.position = cameraPos;
 
 		
 		
-		} // new additions for rotation
+		}
 					
 	}//end void of late update
 	
@@ -252,9 +246,9 @@ public class CometOrbitCamera : MonoBehaviour {
 					// Normaly this will be a more subtle change from where we currently are
 					_xpos =  Mathf.Lerp(pos1.x, cloneInc > 0 ? (averageTargetPos.x + 1)/cloneInc : pos1.x, Time.time * 2F);
 					// Using the _xpos variable update the transform's position on the xaxis
-					Vector3 lfoot1 = target.transform.position;
-					lfoot1.x = _xpos;
-					target.transform.position = lfoot1;
+					Vector3 targetPos = target.transform.position;
+					targetPos.x = _xpos;
+					target.transform.position = targetPos;
 					
 		float _ypos = 0;
 					// Get a smooth move from the current rotation to the rotation based on input from the axis
@@ -263,18 +257,18 @@ public class CometOrbitCamera : MonoBehaviour {
 					_ypos = Mathf.Lerp(pos1.y, cloneInc > 0 ? (averageTargetPos.y + 1)/cloneInc : pos1.y, Time.time* 2F);
 					
 					// Using the _ypos variable update the transform's position on the yaxis
-					lfoot1 = target.transform.position;
-					lfoot1.y = _ypos; 
-					target.transform.position = lfoot1;
+					targetPos = target.transform.position;
+					targetPos.y = _ypos; 
+					target.transform.position = targetPos;
 					
 					float _zpos = 0;
 					// Get a smooth move from the current position to the position based on input from the axis
 					// Normaly this will be a more subtle change from where we currently are
 					_zpos = Mathf.Lerp(pos1.z, cloneInc > 0 ? (averageTargetPos.z+1)/cloneInc : pos1.z, Time.time* 2F);
 					// Using the _zpos variable update the transform's position on the zaxis
-					lfoot1 = target.transform.position;
-					lfoot1.z = _zpos; 
-					target.transform.position = lfoot1;
+					targetPos = target.transform.position;
+					targetPos.z = _zpos; 
+					target.transform.position = targetPos;
 				
 		/* for GUI */
 		if(this.transform.name == "Main Camera Left") {
