@@ -90,7 +90,6 @@ public string cameraObjectName = string.Empty;
 	public virtual void ChangeAlpha()
 	{
 	 hits = Physics.RaycastAll(transform.position, transform.forward, distance); 
-		Renderer rTemp = null;
 		for(int j = 0 ; j < hits.Length ; j++) {
 			RaycastHit hit = hits[j];
 			RaycastHit hit1 = new RaycastHit();
@@ -121,9 +120,7 @@ public string cameraObjectName = string.Empty;
 		RaycastHit hit;
 		RaycastHit hit1;
 		
-		object notCurrent = null;
-		object recorded1 = null;
-		object hitName = null;
+		bool stillHit = false;
 		RaycastHit[] hitscenter = null;
 
  		// cast ray to find current hits
@@ -133,15 +130,15 @@ public string cameraObjectName = string.Empty;
 			hit1 = (RaycastHit)historyHits1[j];
 			for(int i = 0; i < hitscenter.Length; i++) {
 					hit = hitscenter[i];
-					notCurrent = false; 
+					stillHit = false; 
 					if(hit1.transform.name == hit.transform.name) {
-						notCurrent = true;
+						stillHit = true;
 						break;
 				}
 			}
-			// notCurrent is reset to false before each comparison and set true only on a name
+			// stillHit is reset to false before each comparison and set true only on a name
 			// match, so an entry is restored when no current hit shares its name.
-			if(!Boo.Lang.Runtime.RuntimeServices.ToBool(notCurrent)) {
+			if(!stillHit) {
 				if	(hit1.collider.renderer) {	
         				hit1.collider.renderer.enabled = true;
 						// Stepping j back keeps the entry that shifts into slot j from being
