@@ -48,7 +48,7 @@ public class raltelinMouseOrbit : MonoBehaviour {
 			if(Obj1 == null)
 				Obj1 = GameObject.Find("/ConnectionGUI");
 			if(Obj1 != null && CarType == "")
-				CarType = ((string)UnityRuntimeServices.GetProperty(Obj1.GetComponent("GUIController2"), "CarType"));;
+				CarType = ((string)UnityRuntimeServices.GetProperty(Obj1.GetComponent("GUIController2"), "CarType"));
 	
 			if(targetOutCar == null)
 				targetOutCar = transform.Find("/" + CarType + "(Clone)/" + "CamerTargetOutCar"); 
