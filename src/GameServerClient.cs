@@ -1,6 +1,5 @@
 using Boo.Lang.Runtime;
 using System;
-using System.Runtime.CompilerServices;
 using System.Collections;
 using UnityEngine;
 
@@ -12,102 +11,100 @@ public class GameServerClient : MonoBehaviour
 		this.isKongregate = true;
 		object userInfoParts = UnityScript.Lang.UnityRuntimeServices.Invoke(userInfoString, "Split", new object[] { "|"[0] }, typeof(MonoBehaviour));
 		this.userId = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityScript.Lang.UnityBuiltins), "parseInt", new object[] { Boo.Lang.Runtime.RuntimeServices.GetSlice(userInfoParts, string.Empty, new object[] { 0 }) }, typeof(MonoBehaviour)));
-		GameServerClient myUnityObject = this;
 		object userNamePart = Boo.Lang.Runtime.RuntimeServices.GetSlice(userInfoParts, string.Empty, new object[] { 1 });
 		if (!(userNamePart is string)) userNamePart = Boo.Lang.Runtime.RuntimeServices.Coerce(userNamePart, typeof(string));
-		myUnityObject.username = (string) userNamePart;
-		GameServerClient myUnityObject2 = this;
+		this.username = (string) userNamePart;
 		object authTokenPart = Boo.Lang.Runtime.RuntimeServices.GetSlice(userInfoParts, string.Empty, new object[] { 2 });
 		if (!(authTokenPart is string)) authTokenPart = Boo.Lang.Runtime.RuntimeServices.Coerce(authTokenPart, typeof(string));
-		myUnityObject2.gameAuthToken = (string) authTokenPart;
+		this.gameAuthToken = (string) authTokenPart;
 	}
     public virtual IEnumerator createObject()
 	{
 		int MostPosZ = default(int);
 		this.MostPosX = default(int);
 
-		this.Player = ((Transform) ((GameObject) GameObject.FindWithTag("Player")).transform);
+		this.Player = GameObject.FindWithTag("Player").transform;
 		for (int arrX = 0; arrX < this.iObjects; ++arrX)
 		{
-			this.PosX = ((int) (int.Parse(this.arrObject[arrX, 0]) * ((Vector3) this.WallPrefab.lossyScale).x));
-			this.PosZ = ((int) (int.Parse(this.arrObject[arrX, 1]) * ((Vector3) this.WallPrefab.lossyScale).z));
+			this.PosX = ((int) (int.Parse(this.arrObject[arrX, 0]) * this.WallPrefab.lossyScale.x));
+			this.PosZ = ((int) (int.Parse(this.arrObject[arrX, 1]) * this.WallPrefab.lossyScale.z));
 			this.ObjectType = this.arrObject[arrX, 3];
 			this.OBJ = null;
 			object currentType = this.ObjectType;
 			if (RuntimeServices.EqualityOperator(currentType, "WS"))
 			{
 				this.PosY = this.wallPosY;
-				this.OBJ = ((Transform) this.WallPrefab);
+				this.OBJ = this.WallPrefab;
 			}
 			else
 			{
 				if (RuntimeServices.EqualityOperator(currentType, "E1"))
 				{
 					this.PosY = ((int) this.EnemyPosY);
-					this.OBJ = ((Transform) this.Enemy1Prefab);
+					this.OBJ = this.Enemy1Prefab;
 				}
 				else
 				{
 					if (RuntimeServices.EqualityOperator(currentType, "E2"))
 					{
 						this.PosY = ((int) this.EnemyPosY);
-						this.OBJ = ((Transform) this.Enemy2Prefab);
+						this.OBJ = this.Enemy2Prefab;
 					}
 					else
 					{
 						if (RuntimeServices.EqualityOperator(currentType, "E3"))
 						{
 							this.PosY = ((int) this.EnemyPosY);
-							this.OBJ = ((Transform) this.Enemy3Prefab);
+							this.OBJ = this.Enemy3Prefab;
 						}
 						else
 						{
 							if (RuntimeServices.EqualityOperator(currentType, "PF"))
 							{
 								this.PosY = ((int) this.PlayerPosY);
-								this.OBJ = ((Transform) this.PlayerFirePrefab);
+								this.OBJ = this.PlayerFirePrefab;
 							}
 							else
 							{
 								if (RuntimeServices.EqualityOperator(currentType, "PL"))
 								{
 									this.PosY = ((int) this.PlayerPosY);
-									this.OBJ = ((Transform) this.PlayerLaserPrefab);
+									this.OBJ = this.PlayerLaserPrefab;
 								}
 								else
 								{
 									if (RuntimeServices.EqualityOperator(currentType, "PP"))
 									{
 										this.PosY = ((int) this.PlayerPosY);
-										this.OBJ = ((Transform) this.PlayerPowerPrefab);
+										this.OBJ = this.PlayerPowerPrefab;
 									}
 									else
 									{
 										if (RuntimeServices.EqualityOperator(currentType, "IS"))
 										{
 											this.PosY = ((int) this.PlayerPosY);
-											this.OBJ = ((Transform) this.ItemSpherePrefab);
+											this.OBJ = this.ItemSpherePrefab;
 										}
 										else
 										{
 											if (RuntimeServices.EqualityOperator(currentType, "IGA"))
 											{
 												this.PosY = ((int) this.PlayerPosY);
-												this.OBJ = ((Transform) this.ItemGunAmmoPrefab);
+												this.OBJ = this.ItemGunAmmoPrefab;
 											}
 											else
 											{
 												if (RuntimeServices.EqualityOperator(currentType, "G1"))
 												{
 													this.PosY = ((int) this.EnemyPosY);
-													this.OBJ = ((Transform) this.Guard1Prefab);
+													this.OBJ = this.Guard1Prefab;
 												}
 												else
 												{
 													if (RuntimeServices.EqualityOperator(currentType, "G4"))
 													{
 														this.PosY = ((int) this.EnemyPosY);
-														this.OBJ = ((Transform) this.Guard4Prefab);
+														this.OBJ = this.Guard4Prefab;
 													}
 													else
 													{
@@ -115,8 +112,8 @@ public class GameServerClient : MonoBehaviour
 														{
 															this.PosY = ((int) this.PlayerPosY);
 															this.OBJ = null;
-															((Transform) this.Player).position = new Vector3(((float) this.PosX), ((float) this.PosY), ((float) (-this.PosZ)));
-															((Rigidbody) ((Component) this.Player).rigidbody).velocity = new Vector3(((float) 0), ((float) 0), ((float) 0));
+															this.Player.position = new Vector3(this.PosX, this.PosY, -this.PosZ);
+															this.Player.rigidbody.velocity = new Vector3(0, 0, 0);
 														}
 													}
 												}
@@ -129,7 +126,7 @@ public class GameServerClient : MonoBehaviour
 					}
 				}
 			}
-			if (this.OBJ != null) UnityEngine.Object.Instantiate(this.OBJ, new Vector3(((float) this.PosX), ((float) this.PosY), ((float) (-this.PosZ))), Quaternion.identity);
+			if (this.OBJ != null) UnityEngine.Object.Instantiate(this.OBJ, new Vector3(this.PosX, this.PosY, -this.PosZ), Quaternion.identity);
 			this.MostPosX = Math.Max(this.MostPosX, int.Parse(this.arrObject[arrX, 0]));
 			MostPosZ = Math.Max(MostPosZ, int.Parse(this.arrObject[arrX, 1]));
 		}
@@ -137,19 +134,19 @@ public class GameServerClient : MonoBehaviour
 		{
 			for (int Z = 1; Z <= MostPosZ; ++Z)
 			{
-				this.PosX = ((int) (X * ((Vector3) this.WallPrefab.lossyScale).x));
-				this.PosZ = ((int) (Z * ((Vector3) this.WallPrefab.lossyScale).z));
+				this.PosX = ((int) (X * this.WallPrefab.lossyScale.x));
+				this.PosZ = ((int) (Z * this.WallPrefab.lossyScale.z));
 				this.PosY = this.FloorY;
-				UnityEngine.Object.Instantiate(this.Floor, new Vector3(((float) this.PosX), ((float) this.PosY), ((float) (-this.PosZ))), Quaternion.identity);
+				UnityEngine.Object.Instantiate(this.Floor, new Vector3(this.PosX, this.PosY, -this.PosZ), Quaternion.identity);
 			}
 		}
-		((Rigidbody) ((Component) this.Player).rigidbody).isKinematic = true;
-		((Transform) this.Player).position = new Vector3(((Vector3) ((Transform) this.Player).position).x, ((Vector3) ((Transform) this.Player).position).y + 100, ((Vector3) ((Transform) this.Player).position).z);
+		this.Player.rigidbody.isKinematic = true;
+		this.Player.position = new Vector3(this.Player.position.x, this.Player.position.y + 100, this.Player.position.z);
 		yield return null;
 		yield return null;
 		yield return null;
-		((Transform) this.Player).position = new Vector3(((Vector3) ((Transform) this.Player).position).x, ((Vector3) ((Transform) this.Player).position).y - 100, ((Vector3) ((Transform) this.Player).position).z);
-		((Rigidbody) ((Component) this.Player).rigidbody).isKinematic = false;
+		this.Player.position = new Vector3(this.Player.position.x, this.Player.position.y - 100, this.Player.position.z);
+		this.Player.rigidbody.isKinematic = false;
 	}
 
     public virtual void Start()
@@ -162,23 +159,22 @@ public class GameServerClient : MonoBehaviour
     public virtual IEnumerator postToLeaderBoard(object UserName, object GameType, object GameName, object score)
 	{
 		this.plbVerified = 0;
-		GameServerClient myUnityObject = this;
 		object obj = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "UserName=", UserName), "&GameType="), GameType), "&GameName="), GameName), "&score="), score);
 		if (!(obj is string)) obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
-		myUnityObject.sToEncrParam = (string) obj;
-		this.sEncrParam = this.cryptStr(this.sToEncrParam).ToString();
+		this.sToEncrParam = (string) obj;
+		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.pLeaderBoard_url_Full = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.pLeaderBoard_url, "?"), WWW.EscapeURL(this.sEncrParam));
 		WWW plbResult = new WWW(this.pLeaderBoard_url_Full);
 		yield return plbResult;
 		if (!string.IsNullOrEmpty(plbResult.error))
 		{
 			MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition("There was an error posting the high score: ", plbResult.error));
-			((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.pLeaderBoard_url, "\n"), "There was an error posting the high score: "), plbResult.error);
+			this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.pLeaderBoard_url, "\n"), "There was an error posting the high score: "), plbResult.error);
 		}
 		else
 		{
 			this.plbVerified = 1;
-			((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.pLeaderBoard_url, "\n"), "It workedPostToLeaderBoard!!!! ");
+			this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.pLeaderBoard_url, "\n"), "It workedPostToLeaderBoard!!!! ");
 		}
 	}
 
@@ -186,17 +182,15 @@ public class GameServerClient : MonoBehaviour
 	{
 		if (this.RecID == string.Empty)
 		{
-			GameServerClient myUnityObject = this;
 			object obj = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "UserName=", UserName), "&GameType="), GameType), "&GameName="), GameName), "&level="), levels), datetime), "&RecID=0"), "&AbsoluteURL="), Application.absoluteURL);
 			if (!(obj is string)) obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
-			myUnityObject.sToEncrParam = (string) obj;
+			this.sToEncrParam = (string) obj;
 		}
 		else
 		{
-			GameServerClient myUnityObject2 = this;
 			object obj2 = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "UserName=", UserName), "&GameType="), GameType), "&GameName="), GameName), "&level="), levels), datetime), "&RecID="), this.RecID), "&AbsoluteURL="), Application.absoluteURL);
 			if (!(obj2 is string)) obj2 = Boo.Lang.Runtime.RuntimeServices.Coerce(obj2, typeof(string));
-			myUnityObject2.sToEncrParam = (string) obj2;
+			this.sToEncrParam = (string) obj2;
 		}
 		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.PostPlayed_url_Full = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.PostPlayed_url, "?"), WWW.EscapeURL(this.sEncrParam));
@@ -205,7 +199,7 @@ public class GameServerClient : MonoBehaviour
 		if (!string.IsNullOrEmpty(ppResult.error))
 		{
 			MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition("There was an error posting the high score: ", ppResult.error));
-			((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.PostPlayed_url_Full, "\n"), "There was an error posting the high score: "), ppResult.error);
+			this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.PostPlayed_url_Full, "\n"), "There was an error posting the high score: "), ppResult.error);
 		}
 		else
 		{
@@ -215,7 +209,7 @@ public class GameServerClient : MonoBehaviour
 				string[] arrRecID = this.sDecr.Split(new char[] { ":"[0] });
 				this.RecID = arrRecID[1];
 			}
-			((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.PostPlayed_url_Full, "\n"), "It worked!!!! ");
+			this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.PostPlayed_url_Full, "\n"), "It worked!!!! ");
 		}
 	}
 
@@ -232,9 +226,9 @@ public class GameServerClient : MonoBehaviour
 				ba[this.i] = GameServerClient.Xor(((byte) (origKey + j)), ba[this.i]);
 			}
 			to_enc_result = System.Text.Encoding.ASCII.GetString(ba);
-			to_enc = ((string) to_enc_result);
+			to_enc = to_enc_result;
 		}
-		return ((string) to_enc_result);
+		return to_enc_result;
 	}
 
     public static byte Xor(byte a, byte b)
@@ -245,10 +239,9 @@ public class GameServerClient : MonoBehaviour
     public virtual IEnumerator CheckCredentials(object UserName, object Password)
 	{
 		this.iLogginVerified = 0;
-		GameServerClient myUnityObject = this;
 		object obj = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "UserName=", UserName), "&password="), Password);
 		if (!(obj is string)) obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
-		myUnityObject.sToEncrParam = (string) obj;
+		this.sToEncrParam = (string) obj;
 		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.CheckCredentials_url_Full = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.CheckCredentials_url, "?"), WWW.EscapeURL(this.sEncrParam));
 		WWW LogResult = new WWW(this.CheckCredentials_url_Full);
@@ -259,26 +252,26 @@ public class GameServerClient : MonoBehaviour
 			if (this.sDecr.Contains("Credentials are confirmed."))
 			{
 				this.iLogginVerified = 1;
-				((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Credentials confirmed: \n", this.sDecr);
+				this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Credentials confirmed: \n", this.sDecr);
 			}
 			else
 			{
 				if (LogResult.text.Contains("couldn't connect to host."))
 				{
 					this.iLogginVerified = 3;
-					((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Credentials are not confirmed: \n", this.sDecr);
+					this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Credentials are not confirmed: \n", this.sDecr);
 				}
 				else
 				{
 					this.iLogginVerified = 2;
-					((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Credentials are not confirmed: \n", this.sDecr);
+					this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Credentials are not confirmed: \n", this.sDecr);
 				}
 			}
 		}
 		else
 		{
 			this.iLogginVerified = 2;
-			((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Credentials not confirmed: \n", LogResult.error);
+			this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Credentials not confirmed: \n", LogResult.error);
 		}
 		yield return null;
 		this.iLogginVerified = 0;
@@ -287,10 +280,9 @@ public class GameServerClient : MonoBehaviour
     public virtual IEnumerator Register(object UserName, object password, object emailAddress)
 	{
 		this.iRegVerified = 0;
-		GameServerClient myUnityObject = this;
 		object obj = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "UserName=", UserName), "&password="), password), "&emailAddress="), emailAddress), "&AbsoluteURL="), Application.absoluteURL);
 		if (!(obj is string)) obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
-		myUnityObject.sToEncrParam = (string) obj;
+		this.sToEncrParam = (string) obj;
 		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.Regestration_url_Full = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Regestration_url, "?"), WWW.EscapeURL(this.sEncrParam));
 		WWW RegResult = new WWW(this.Regestration_url_Full);
@@ -301,33 +293,33 @@ public class GameServerClient : MonoBehaviour
 			if (this.sDecr.Contains("New user added."))
 			{
 				this.iRegVerified = 1;
-				((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("New user added: \n", this.sDecr);
+				this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("New user added: \n", this.sDecr);
 			}
 			else
 			{
 				if (this.sDecr.Contains("New user failed to add!"))
 				{
 					this.iRegVerified = 2;
-					((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Regetration did not work: \n", this.sDecr);
+					this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Regetration did not work: \n", this.sDecr);
 				}
 				else
 				{
 					if (this.sDecr.Contains("User exists allready!"))
 					{
 						this.iRegVerified = 3;
-						((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("User exists allready!: \n", this.sDecr);
+						this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("User exists allready!: \n", this.sDecr);
 					}
 					else
 					{
 						if (this.sDecr.Contains("Email Address error!"))
 						{
 							this.iRegVerified = 4;
-							((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("There was a problem finding your email address !: \n", this.sDecr);
+							this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("There was a problem finding your email address !: \n", this.sDecr);
 						}
 						else
 						{
 							this.iRegVerified = 5;
-							((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Other!: \n", this.sDecr);
+							this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Other!: \n", this.sDecr);
 						}
 					}
 				}
@@ -336,7 +328,7 @@ public class GameServerClient : MonoBehaviour
 		else
 		{
 			this.iRegVerified = 2;
-			((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Registration failed: \n", RegResult.error);
+			this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Registration failed: \n", RegResult.error);
 		}
 		yield return null;
 		this.iRegVerified = 0;
@@ -345,11 +337,10 @@ public class GameServerClient : MonoBehaviour
     public virtual IEnumerator UpdateCredentials(object oldUserName, object UserName, object oldPassword, object password, object emailAddress)
 	{
 		this.iUpdateCredVerified = 0;
-		GameServerClient myUnityObject = this;
 		object obj = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "oldusername=", oldUserName), "&UserName="), UserName), "&password="), password), "&oldpassword="), oldPassword), "&emailAddress="), emailAddress);
 		if (!(obj is string)) obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
-		myUnityObject.sToEncrParam = (string) obj;
-		this.sEncrParam = this.cryptStr(this.sToEncrParam).ToString();
+		this.sToEncrParam = (string) obj;
+		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.UpdateCred_url_Full = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.UpdateCred_url, "?"), WWW.EscapeURL(this.sEncrParam));
 		WWW UpdateCredResult = new WWW(this.UpdateCred_url_Full);
 		yield return UpdateCredResult;
@@ -359,18 +350,18 @@ public class GameServerClient : MonoBehaviour
 			if (this.sDecr.Contains("User updated."))
 			{
 				this.iUpdateCredVerified = 1;
-				((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Update succeful: \n", this.sDecr);
+				this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Update succeful: \n", this.sDecr);
 			}
 			else
 			{
 				this.iUpdateCredVerified = 2;
-				((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Update Failed: \n", this.sDecr);
+				this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Update Failed: \n", this.sDecr);
 			}
 		}
 		else
 		{
 			this.iUpdateCredVerified = 2;
-			((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Update Failed: \n", UpdateCredResult.error);
+			this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Update Failed: \n", UpdateCredResult.error);
 		}
 		yield return null;
 		this.iUpdateCredVerified = 0;
@@ -379,11 +370,10 @@ public class GameServerClient : MonoBehaviour
     public virtual IEnumerator ForgotPassword(object emailAddress)
 	{
 		this.ifpVerified = 0;
-		GameServerClient myUnityObject = this;
 		object obj = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "emailAddress=", emailAddress);
 		if (!(obj is string)) obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
-		myUnityObject.sToEncrParam = (string) obj;
-		this.sEncrParam = this.cryptStr(this.sToEncrParam).ToString();
+		this.sToEncrParam = (string) obj;
+		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.ForgotPassword_url_Full = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.ForgotPassword_url, "?"), WWW.EscapeURL(this.sEncrParam));
 		WWW fpResult = new WWW(this.ForgotPassword_url_Full);
 		yield return fpResult;
@@ -393,18 +383,18 @@ public class GameServerClient : MonoBehaviour
 			if (fpResult.text.Contains("Profile detail emailed"))
 			{
 				this.ifpVerified = 1;
-				((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Sent: \n", this.sDecr);
+				this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Sent: \n", this.sDecr);
 			}
 			else
 			{
 				this.ifpVerified = 2;
-				((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Update Failed: \n", this.sDecr);
+				this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Update Failed: \n", this.sDecr);
 			}
 		}
 		else
 		{
 			this.ifpVerified = 2;
-			((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Update Failed: \n", fpResult.error);
+			this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Update Failed: \n", fpResult.error);
 		}
 		yield return null;
 		this.ifpVerified = 0;
@@ -413,18 +403,17 @@ public class GameServerClient : MonoBehaviour
     public virtual IEnumerator getLeaderBoard(object GameType, object GameName, object playerName)
 	{
 		this.glbVerified = 0;
-		GameServerClient myUnityObject = this;
 		object obj = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "GameType=", GameType), "&GameName="), GameName), "&UserName="), playerName);
 		if (!(obj is string)) obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
-		myUnityObject.sToEncrParam = (string) obj;
-		this.sEncrParam = this.cryptStr(this.sToEncrParam).ToString();
+		this.sToEncrParam = (string) obj;
+		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.gLeaderBoard_url_Full = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.gLeaderBoard_url, "?"), WWW.EscapeURL(this.sEncrParam));
 		WWW glbResult = new WWW(this.gLeaderBoard_url_Full);
 		yield return glbResult;
 		if (!string.IsNullOrEmpty(glbResult.error))
 		{
 			this.glbVerified = 2;
-			((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Update Failed: \n", glbResult.error);
+			this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Update Failed: \n", glbResult.error);
 		}
 		else
 		{
@@ -434,16 +423,16 @@ public class GameServerClient : MonoBehaviour
 			this.sName = string.Empty;
 			this.sScore = string.Empty;
 			this.sRankNumber = string.Empty;
-			this.iLeaderBoard = RuntimeServices.UnboxInt32(UnityScript.Lang.Extensions.get_length(arrLeaderboard));
+			this.iLeaderBoard = UnityScript.Lang.Extensions.get_length(arrLeaderboard);
 			this.i = 0;
 			for (; this.i < UnityScript.Lang.Extensions.get_length(arrLeaderboard) - 1; ++this.i)
 			{
-				arrScore = ((string[]) arrLeaderboard[this.i].Split(new char[] { ","[0] }));
+				arrScore = arrLeaderboard[this.i].Split(new char[] { ","[0] });
 				this.sName = Boo.Lang.Runtime.RuntimeServices.op_Addition(this.sName, Boo.Lang.Runtime.RuntimeServices.op_Addition(arrScore[0], "\n"));
 				this.sScore = Boo.Lang.Runtime.RuntimeServices.op_Addition(this.sScore, Boo.Lang.Runtime.RuntimeServices.op_Addition(arrScore[1], "\n"));
 				this.sRankNumber = Boo.Lang.Runtime.RuntimeServices.op_Addition(this.sRankNumber, Boo.Lang.Runtime.RuntimeServices.op_Addition(this.i + 1, "\n"));
 			}
-			((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.sName, this.sScore), this.sRankNumber);
+			this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.sName, this.sScore), this.sRankNumber);
 			this.glbVerified = 1;
 		}
 	}
@@ -451,21 +440,20 @@ public class GameServerClient : MonoBehaviour
     public virtual IEnumerator getLevel(object GameName, object GameType, object LevelName)
 	{
 		this.arrObject = ((string[,]) Array.CreateInstance(typeof(string), new int[] { 3000, 5} ));
-		GameServerClient myUnityObject = this;
 		object obj = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "Query=Select x,y,z,ot,tn from vLevel where gamename = @GameName and Gametype = @GameType and ln = @LevelName and rTrim(ot) > ''&GameName=", GameName), "&GameType="), GameType), "&LevelName="), LevelName);
 		if (!(obj is string)) obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
-		myUnityObject.sToEncrParam = (string) obj;
-		this.sEncrParam = this.cryptStr(this.sToEncrParam).ToString();
+		this.sToEncrParam = (string) obj;
+		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.Query_url_Full = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Query_url, "?"), WWW.EscapeURL(this.sEncrParam));
 		WWW glResult = new WWW(this.Query_url_Full);
 		yield return glResult;
 		if (!string.IsNullOrEmpty(glResult.error))
 		{
-			((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Update Failed: \n", glResult.error);
+			this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Update Failed: \n", glResult.error);
 		}
 		else
 		{
-			this.sDecr = this.cryptStr(glResult.text).ToString();
+			this.sDecr = this.cryptStr(glResult.text);
 			string[] arrLevel = this.sDecr.Split(new char[] { "|"[0] });
 			int i = 0;
 			bool bOK = true;
@@ -493,31 +481,25 @@ public class GameServerClient : MonoBehaviour
 	{
 		this.arrObject = ((string[,]) Array.CreateInstance(typeof(string), new int[] { 3000, 5} ));
 		this.sToEncrParam = "Query=SELECT  count(distinct ln) FROM [DB_5147_gaming].[dbo].[vLevel] where GameName = @GameName and  GameType = @GameType&GameName=$GameName&GameType=$GameType";
-		GameServerClient myUnityObject = this;
-		string to_enc = this.sToEncrParam;
-		string oldValue = "$GameName";
 		object obj = GameName;
 		if (!(obj is string)) obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
-		myUnityObject.sToEncrParam = to_enc.Replace(oldValue, (string) obj);
-		GameServerClient myUnityObject2 = this;
-		string to_enc2 = this.sToEncrParam;
-		string oldValue2 = "$GameType";
+		this.sToEncrParam = this.sToEncrParam.Replace("$GameName", (string) obj);
 		object obj2 = GameType;
 		if (!(obj2 is string)) obj2 = Boo.Lang.Runtime.RuntimeServices.Coerce(obj2, typeof(string));
-		myUnityObject2.sToEncrParam = to_enc2.Replace(oldValue2, (string) obj2);
-		this.sEncrParam = this.cryptStr(this.sToEncrParam).ToString();
+		this.sToEncrParam = this.sToEncrParam.Replace("$GameType", (string) obj2);
+		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.Query_url_Full = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Query_url, "?"), WWW.EscapeURL(this.sEncrParam));
 		WWW clResult = new WWW(this.Query_url_Full);
 		yield return clResult;
 		int retval = 0;
 		if (!string.IsNullOrEmpty(clResult.error))
 		{
-			((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Update Failed: \n", clResult.error);
+			this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Update Failed: \n", clResult.error);
 			retval = -1;
 		}
 		else
 		{
-			this.sDecr = this.cryptStr(clResult.text).ToString();
+			this.sDecr = this.cryptStr(clResult.text);
 			string[] arrLevels = this.sDecr.Split(new char[] { "|"[0] });
 			retval = int.Parse(arrLevels[0]);
 		}
@@ -530,11 +512,11 @@ public class GameServerClient : MonoBehaviour
 		yield return Result;
 		if (!string.IsNullOrEmpty(Result.error))
 		{
-			((Component) this).gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Skip Not Working: \n", Result.error), "\n"), Result.url);
+			this.gameObject.guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Skip Not Working: \n", Result.error), "\n"), Result.url);
 		}
 		else
 		{
-			((Component) this).gameObject.guiText.text = "Working";
+			this.gameObject.guiText.text = "Working";
 		}
 	}
 
