@@ -30,85 +30,84 @@ public class GameServerClient : MonoBehaviour
 			this.PosZ = ((int) (int.Parse(this.arrObject[arrX, 1]) * this.WallPrefab.lossyScale.z));
 			this.ObjectType = this.arrObject[arrX, 3];
 			this.OBJ = null;
-			object currentType = this.ObjectType;
-			if (RuntimeServices.EqualityOperator(currentType, "WS"))
+			if (RuntimeServices.EqualityOperator(this.ObjectType, "WS"))
 			{
 				this.PosY = this.wallPosY;
 				this.OBJ = this.WallPrefab;
 			}
 			else
 			{
-				if (RuntimeServices.EqualityOperator(currentType, "E1"))
+				if (RuntimeServices.EqualityOperator(this.ObjectType, "E1"))
 				{
 					this.PosY = ((int) this.EnemyPosY);
 					this.OBJ = this.Enemy1Prefab;
 				}
 				else
 				{
-					if (RuntimeServices.EqualityOperator(currentType, "E2"))
+					if (RuntimeServices.EqualityOperator(this.ObjectType, "E2"))
 					{
 						this.PosY = ((int) this.EnemyPosY);
 						this.OBJ = this.Enemy2Prefab;
 					}
 					else
 					{
-						if (RuntimeServices.EqualityOperator(currentType, "E3"))
+						if (RuntimeServices.EqualityOperator(this.ObjectType, "E3"))
 						{
 							this.PosY = ((int) this.EnemyPosY);
 							this.OBJ = this.Enemy3Prefab;
 						}
 						else
 						{
-							if (RuntimeServices.EqualityOperator(currentType, "PF"))
+							if (RuntimeServices.EqualityOperator(this.ObjectType, "PF"))
 							{
 								this.PosY = ((int) this.PlayerPosY);
 								this.OBJ = this.PlayerFirePrefab;
 							}
 							else
 							{
-								if (RuntimeServices.EqualityOperator(currentType, "PL"))
+								if (RuntimeServices.EqualityOperator(this.ObjectType, "PL"))
 								{
 									this.PosY = ((int) this.PlayerPosY);
 									this.OBJ = this.PlayerLaserPrefab;
 								}
 								else
 								{
-									if (RuntimeServices.EqualityOperator(currentType, "PP"))
+									if (RuntimeServices.EqualityOperator(this.ObjectType, "PP"))
 									{
 										this.PosY = ((int) this.PlayerPosY);
 										this.OBJ = this.PlayerPowerPrefab;
 									}
 									else
 									{
-										if (RuntimeServices.EqualityOperator(currentType, "IS"))
+										if (RuntimeServices.EqualityOperator(this.ObjectType, "IS"))
 										{
 											this.PosY = ((int) this.PlayerPosY);
 											this.OBJ = this.ItemSpherePrefab;
 										}
 										else
 										{
-											if (RuntimeServices.EqualityOperator(currentType, "IGA"))
+											if (RuntimeServices.EqualityOperator(this.ObjectType, "IGA"))
 											{
 												this.PosY = ((int) this.PlayerPosY);
 												this.OBJ = this.ItemGunAmmoPrefab;
 											}
 											else
 											{
-												if (RuntimeServices.EqualityOperator(currentType, "G1"))
+												if (RuntimeServices.EqualityOperator(this.ObjectType, "G1"))
 												{
 													this.PosY = ((int) this.EnemyPosY);
 													this.OBJ = this.Guard1Prefab;
 												}
 												else
 												{
-													if (RuntimeServices.EqualityOperator(currentType, "G4"))
+													if (RuntimeServices.EqualityOperator(this.ObjectType, "G4"))
 													{
 														this.PosY = ((int) this.EnemyPosY);
 														this.OBJ = this.Guard4Prefab;
 													}
 													else
 													{
-														if (RuntimeServices.EqualityOperator(currentType, "PS"))
+														if (RuntimeServices.EqualityOperator(this.ObjectType, "PS"))
 														{
 															this.PosY = ((int) this.PlayerPosY);
 															this.OBJ = null;
