@@ -158,9 +158,9 @@ public class GameServerClient : MonoBehaviour
     public virtual IEnumerator postToLeaderBoard(object UserName, object GameType, object GameName, object score)
 	{
 		this.plbVerified = 0;
-		object obj = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "UserName=", UserName), "&GameType="), GameType), "&GameName="), GameName), "&score="), score);
-		if (!(obj is string)) obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
-		this.sToEncrParam = (string) obj;
+		object query = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "UserName=", UserName), "&GameType="), GameType), "&GameName="), GameName), "&score="), score);
+		if (!(query is string)) query = Boo.Lang.Runtime.RuntimeServices.Coerce(query, typeof(string));
+		this.sToEncrParam = (string) query;
 		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.pLeaderBoard_url_Full = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.pLeaderBoard_url, "?"), WWW.EscapeURL(this.sEncrParam));
 		WWW plbResult = new WWW(this.pLeaderBoard_url_Full);
@@ -181,15 +181,15 @@ public class GameServerClient : MonoBehaviour
 	{
 		if (this.RecID == string.Empty)
 		{
-			object obj = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "UserName=", UserName), "&GameType="), GameType), "&GameName="), GameName), "&level="), levels), datetime), "&RecID=0"), "&AbsoluteURL="), Application.absoluteURL);
-			if (!(obj is string)) obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
-			this.sToEncrParam = (string) obj;
+			object query = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "UserName=", UserName), "&GameType="), GameType), "&GameName="), GameName), "&level="), levels), datetime), "&RecID=0"), "&AbsoluteURL="), Application.absoluteURL);
+			if (!(query is string)) query = Boo.Lang.Runtime.RuntimeServices.Coerce(query, typeof(string));
+			this.sToEncrParam = (string) query;
 		}
 		else
 		{
-			object obj2 = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "UserName=", UserName), "&GameType="), GameType), "&GameName="), GameName), "&level="), levels), datetime), "&RecID="), this.RecID), "&AbsoluteURL="), Application.absoluteURL);
-			if (!(obj2 is string)) obj2 = Boo.Lang.Runtime.RuntimeServices.Coerce(obj2, typeof(string));
-			this.sToEncrParam = (string) obj2;
+			object query = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "UserName=", UserName), "&GameType="), GameType), "&GameName="), GameName), "&level="), levels), datetime), "&RecID="), this.RecID), "&AbsoluteURL="), Application.absoluteURL);
+			if (!(query is string)) query = Boo.Lang.Runtime.RuntimeServices.Coerce(query, typeof(string));
+			this.sToEncrParam = (string) query;
 		}
 		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.PostPlayed_url_Full = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.PostPlayed_url, "?"), WWW.EscapeURL(this.sEncrParam));
@@ -238,9 +238,9 @@ public class GameServerClient : MonoBehaviour
     public virtual IEnumerator CheckCredentials(object UserName, object Password)
 	{
 		this.iLogginVerified = 0;
-		object obj = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "UserName=", UserName), "&password="), Password);
-		if (!(obj is string)) obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
-		this.sToEncrParam = (string) obj;
+		object query = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "UserName=", UserName), "&password="), Password);
+		if (!(query is string)) query = Boo.Lang.Runtime.RuntimeServices.Coerce(query, typeof(string));
+		this.sToEncrParam = (string) query;
 		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.CheckCredentials_url_Full = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.CheckCredentials_url, "?"), WWW.EscapeURL(this.sEncrParam));
 		WWW LogResult = new WWW(this.CheckCredentials_url_Full);
@@ -279,9 +279,9 @@ public class GameServerClient : MonoBehaviour
     public virtual IEnumerator Register(object UserName, object password, object emailAddress)
 	{
 		this.iRegVerified = 0;
-		object obj = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "UserName=", UserName), "&password="), password), "&emailAddress="), emailAddress), "&AbsoluteURL="), Application.absoluteURL);
-		if (!(obj is string)) obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
-		this.sToEncrParam = (string) obj;
+		object query = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "UserName=", UserName), "&password="), password), "&emailAddress="), emailAddress), "&AbsoluteURL="), Application.absoluteURL);
+		if (!(query is string)) query = Boo.Lang.Runtime.RuntimeServices.Coerce(query, typeof(string));
+		this.sToEncrParam = (string) query;
 		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.Regestration_url_Full = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Regestration_url, "?"), WWW.EscapeURL(this.sEncrParam));
 		WWW RegResult = new WWW(this.Regestration_url_Full);
@@ -336,9 +336,9 @@ public class GameServerClient : MonoBehaviour
     public virtual IEnumerator UpdateCredentials(object oldUserName, object UserName, object oldPassword, object password, object emailAddress)
 	{
 		this.iUpdateCredVerified = 0;
-		object obj = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "oldusername=", oldUserName), "&UserName="), UserName), "&password="), password), "&oldpassword="), oldPassword), "&emailAddress="), emailAddress);
-		if (!(obj is string)) obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
-		this.sToEncrParam = (string) obj;
+		object query = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "oldusername=", oldUserName), "&UserName="), UserName), "&password="), password), "&oldpassword="), oldPassword), "&emailAddress="), emailAddress);
+		if (!(query is string)) query = Boo.Lang.Runtime.RuntimeServices.Coerce(query, typeof(string));
+		this.sToEncrParam = (string) query;
 		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.UpdateCred_url_Full = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.UpdateCred_url, "?"), WWW.EscapeURL(this.sEncrParam));
 		WWW UpdateCredResult = new WWW(this.UpdateCred_url_Full);
@@ -369,9 +369,9 @@ public class GameServerClient : MonoBehaviour
     public virtual IEnumerator ForgotPassword(object emailAddress)
 	{
 		this.ifpVerified = 0;
-		object obj = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "emailAddress=", emailAddress);
-		if (!(obj is string)) obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
-		this.sToEncrParam = (string) obj;
+		object query = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "emailAddress=", emailAddress);
+		if (!(query is string)) query = Boo.Lang.Runtime.RuntimeServices.Coerce(query, typeof(string));
+		this.sToEncrParam = (string) query;
 		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.ForgotPassword_url_Full = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.ForgotPassword_url, "?"), WWW.EscapeURL(this.sEncrParam));
 		WWW fpResult = new WWW(this.ForgotPassword_url_Full);
@@ -402,9 +402,9 @@ public class GameServerClient : MonoBehaviour
     public virtual IEnumerator getLeaderBoard(object GameType, object GameName, object playerName)
 	{
 		this.glbVerified = 0;
-		object obj = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "GameType=", GameType), "&GameName="), GameName), "&UserName="), playerName);
-		if (!(obj is string)) obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
-		this.sToEncrParam = (string) obj;
+		object query = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "GameType=", GameType), "&GameName="), GameName), "&UserName="), playerName);
+		if (!(query is string)) query = Boo.Lang.Runtime.RuntimeServices.Coerce(query, typeof(string));
+		this.sToEncrParam = (string) query;
 		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.gLeaderBoard_url_Full = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.gLeaderBoard_url, "?"), WWW.EscapeURL(this.sEncrParam));
 		WWW glbResult = new WWW(this.gLeaderBoard_url_Full);
@@ -439,9 +439,9 @@ public class GameServerClient : MonoBehaviour
     public virtual IEnumerator getLevel(object GameName, object GameType, object LevelName)
 	{
 		this.arrObject = ((string[,]) Array.CreateInstance(typeof(string), new int[] { 3000, 5} ));
-		object obj = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "Query=Select x,y,z,ot,tn from vLevel where gamename = @GameName and Gametype = @GameType and ln = @LevelName and rTrim(ot) > ''&GameName=", GameName), "&GameType="), GameType), "&LevelName="), LevelName);
-		if (!(obj is string)) obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
-		this.sToEncrParam = (string) obj;
+		object query = Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "Query=Select x,y,z,ot,tn from vLevel where gamename = @GameName and Gametype = @GameType and ln = @LevelName and rTrim(ot) > ''&GameName=", GameName), "&GameType="), GameType), "&LevelName="), LevelName);
+		if (!(query is string)) query = Boo.Lang.Runtime.RuntimeServices.Coerce(query, typeof(string));
+		this.sToEncrParam = (string) query;
 		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.Query_url_Full = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Query_url, "?"), WWW.EscapeURL(this.sEncrParam));
 		WWW glResult = new WWW(this.Query_url_Full);
@@ -480,12 +480,12 @@ public class GameServerClient : MonoBehaviour
 	{
 		this.arrObject = ((string[,]) Array.CreateInstance(typeof(string), new int[] { 3000, 5} ));
 		this.sToEncrParam = "Query=SELECT  count(distinct ln) FROM [DB_5147_gaming].[dbo].[vLevel] where GameName = @GameName and  GameType = @GameType&GameName=$GameName&GameType=$GameType";
-		object obj = GameName;
-		if (!(obj is string)) obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
-		this.sToEncrParam = this.sToEncrParam.Replace("$GameName", (string) obj);
-		object obj2 = GameType;
-		if (!(obj2 is string)) obj2 = Boo.Lang.Runtime.RuntimeServices.Coerce(obj2, typeof(string));
-		this.sToEncrParam = this.sToEncrParam.Replace("$GameType", (string) obj2);
+		object gameName = GameName;
+		if (!(gameName is string)) gameName = Boo.Lang.Runtime.RuntimeServices.Coerce(gameName, typeof(string));
+		this.sToEncrParam = this.sToEncrParam.Replace("$GameName", (string) gameName);
+		object gameType = GameType;
+		if (!(gameType is string)) gameType = Boo.Lang.Runtime.RuntimeServices.Coerce(gameType, typeof(string));
+		this.sToEncrParam = this.sToEncrParam.Replace("$GameType", (string) gameType);
 		this.sEncrParam = this.cryptStr(this.sToEncrParam);
 		this.Query_url_Full = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Query_url, "?"), WWW.EscapeURL(this.sEncrParam));
 		WWW clResult = new WWW(this.Query_url_Full);
